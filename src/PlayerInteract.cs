@@ -70,11 +70,9 @@ public class PlayerInteract : MonoBehaviour
         
         if(collision.gameObject.tag == "Machine")
         {
+            machineTimerActive(false);
             collisionObject = null;
             isCounting = false;
-            // Called after collisionObject is nulled, so it dereferences null here;
-            // machineTimerActive needs a non-null collisionObject.
-            machineTimerActive(false);
         }
 
         if(collision.gameObject.tag == "Equipment")
