@@ -48,8 +48,8 @@ public static class Program
         objects = new List<GameObject>();
         if (index == 0)
         {
-            Make("Menu").AddComponent<Button>();
-            Find("Menu").AddComponent<MainMenu>().startButton = Find("Menu").GetComponent<Button>();
+            GameObject menu = Make("Menu");
+            menu.AddComponent<MainMenu>().startButton = menu.AddComponent<Button>();
         }
         else if (index == 1)
         {
@@ -127,16 +127,17 @@ public static class Program
     private static void Frame(List<string> words)
     {
         HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        GameObject player = Find("Player");
         foreach (string word in words)
         {
             string[] parts = word.Split(':');
             GameObject other = parts.Length == 2 ? objects.First(o => o.tag == parts[1]) : null;
             switch (parts[0])
             {
-                case "enter": Find("Player").SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>()); break;
-                case "exit": Find("Player").SendMessage("OnTriggerExit2D", other.GetComponent<Collider2D>()); break;
-                case "hit": Find("Player").SendMessage("OnCollisionEnter2D", new Collision2D(other)); break;
-                case "part": Find("Player").SendMessage("OnCollisionExit2D", new Collision2D(other)); break;
+                case "enter": player.SendMessage("OnTriggerEnter2D", other.GetComponent<Collider2D>()); break;
+                case "exit": player.SendMessage("OnTriggerExit2D", other.GetComponent<Collider2D>()); break;
+                case "hit": player.SendMessage("OnCollisionEnter2D", new Collision2D(other)); break;
+                case "part": player.SendMessage("OnCollisionExit2D", new Collision2D(other)); break;
                 case "click": objects.Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b != null)?.onClick.Invoke(); break;
                 default:
                     if (Enum.TryParse(word, out KeyCode key))
