@@ -62,14 +62,18 @@ public class PlayerInteract : MonoBehaviour
         if(collision.gameObject.tag == "Ladder")
         {
             canClimb = false;
-            // Re-enables the ladder's first child that climbing hid; this must run before
-            // collisionObject is cleared, because it reads it.
+            // Re-enables the ladder's first child that climbing hid. ladderChildActive reads
+            // collisionObject, which a serve point or equipment touched on the ladder may have
+            // replaced or cleared, so it is pointed back at the ladder being left first.
+            collisionObject = collision.gameObject;
             ladderChildActive(true);
             collisionObject = null;
         }
         
         if(collision.gameObject.tag == "Machine")
         {
+            // As for the ladder: hide the timer of the machine being left, not of a later contact.
+            collisionObject = collision.gameObject;
             machineTimerActive(false);
             collisionObject = null;
             isCounting = false;
