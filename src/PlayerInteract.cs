@@ -103,25 +103,25 @@ public class PlayerInteract : MonoBehaviour
     }
 
 
-    public void ladderChildActive(bool foo)
+    public void ladderChildActive(bool active)
     {
         // Requires collisionObject to be non-null and to have at least one child.
-        collisionObject.transform.GetChild(0).gameObject.SetActive(foo);
+        collisionObject.transform.GetChild(0).gameObject.SetActive(active);
     }
 
-    public void machineTimerActive(bool foo)
+    public void machineTimerActive(bool active)
     {
-        collisionObject.transform.GetChild(0).GetChild(0).gameObject.SetActive(foo);
+        collisionObject.transform.GetChild(0).GetChild(0).gameObject.SetActive(active);
     }
 
-    public void onGameOver(bool foo)
+    public void onGameOver(bool isWin)
     {
-        if(foo == true)
+        if(isWin == true)
         {
             // Status 1 means win and 0 means loss; GameOver reads this key after scene 2 loads.
             PlayerPrefs.SetInt("GameOverStatus", 1);
         }
-        else if (foo == false)
+        else if (isWin == false)
         {
             PlayerPrefs.SetInt("GameOverStatus", 0);
         }
