@@ -50,7 +50,7 @@ public class ActionTimer : MonoBehaviour
             // progress to minTime and hides the bar.
             timer = minTime;
             pInteract.isCounting = false;
-            timerHandler.gameObject.SetActive(false);
+            timerHandler.SetActive(false);
         }
     }
 }

@@ -16,7 +16,7 @@ public class GameOver : MonoBehaviour
 
     private void Start()
     {
-        restartButton.GetComponent<Button>().onClick.AddListener(ChangeScene);
+        restartButton.onClick.AddListener(ChangeScene);
     }
 
     private void Update()

@@ -8,7 +8,7 @@ public class MainMenu : MonoBehaviour
 
     private void Start()
     {
-        startButton.GetComponent<Button>().onClick.AddListener(ChangeScene);
+        startButton.onClick.AddListener(ChangeScene);
     }
 
     void ChangeScene()

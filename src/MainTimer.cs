@@ -29,7 +29,7 @@ public class MainTimer : MonoBehaviour
             // Below 0.3 the sanity bar turns red and stays red.
             if(countdown <= 0.3f)
             {
-                sanityImage.GetComponent<Image>().color = Color.red;
+                sanityImage.color = Color.red;
             }
         }
 

@@ -36,7 +36,7 @@ public class playerMovement : MonoBehaviour
 
             // && binds tighter than ||, so any horizontal input sets walking, and vertical input
             // only counts on a ladder.
-            if(horizontalMovement != 0 || verticalMovement != 0 && pInteract.collisionObject != null && pInteract.collisionObject.gameObject.tag == "Ladder")
+            if(horizontalMovement != 0 || verticalMovement != 0 && pInteract.collisionObject != null && pInteract.collisionObject.tag == "Ladder")
             {
                 animator.SetBool("isWalking", true);
             }
