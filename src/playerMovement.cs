@@ -69,7 +69,7 @@ public class playerMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        playerPos = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        playerPos = transform.position;
 
         if(pInteract.canClimb == true)
         {
